@@ -63,9 +63,8 @@ public class StoryLineTransition : MonoBehaviour
     void MoveImages()
     {
 
-        // Stops one short of the last image, so the final slot never moves; at that point the
-        // story counts as seen and the menu opens.
-        if (index < images.Length - 2)
+        // After the last image has slid in, the story counts as seen and the menu opens.
+        if (index < images.Length - 1)
         {
             index++;
         }
