@@ -118,7 +118,8 @@ namespace UnityEngine
             }
             for (Call call; (call = invokes.Where(due => due.due <= now + 1e-6).OrderBy(due => due.due).FirstOrDefault()) != null;)
             {
-                if (call.repeat > 0 && call.target && call.target.gameObject.activeInHierarchy)
+                bool live = call.target && call.target.gameObject.activeInHierarchy;
+                if (live && call.repeat > 0)
                 {
                     call.due += call.repeat;
                 }
@@ -126,7 +127,7 @@ namespace UnityEngine
                 {
                     invokes.Remove(call);
                 }
-                if (call.target && call.target.gameObject.activeInHierarchy)
+                if (live)
                 {
                     Send(call.target, call.method);
                 }

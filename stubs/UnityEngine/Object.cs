@@ -56,25 +56,15 @@ namespace UnityEngine
                     Host.objects.Remove(each);
                 }
             }
-            else if (obj is Component component)
-            {
-                component.destroyed = true;
-                component.gameObject.components.Remove(component);
-            }
-            else if (!(obj is null))
-            {
-                obj.destroyed = true;
-            }
         }
 
         /// <summary>
-        /// Clones the original's object with its children and components into the scene; references
+        /// Clones the original GameObject with its children and components into the scene; references
         /// into the original point at the clone's own parts. The clone is awake at once.
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject root = original is Component component ? component.gameObject : original as GameObject;
-            List<GameObject> tree = root.Tree();
+            List<GameObject> tree = (original as GameObject).Tree();
             var copies = new Dictionary<Object, Object>();
             foreach (GameObject gameObject in tree)
             {
