@@ -257,16 +257,12 @@ public class LevelSetter : MonoBehaviour
     public void LowerOpacityText ()
     {
         // Sets a fixed colour: white on the side being looked away from, black on the other.
-        var tempColor = textContent.GetComponent<Text>().color;
-        tempColor = Color.white;
-        textContent.GetComponent<Text>().color = tempColor;
+        textContent.color = Color.white;
     }
 
     public void SetOpacityTextToNormal ()
     {
-        var tempColor = textContent.GetComponent<Text>().color;
-        tempColor = Color.black;
-        textContent.GetComponent<Text>().color = tempColor;
+        textContent.color = Color.black;
     }
     #endregion
 

@@ -37,7 +37,7 @@ public class Target : MonoBehaviour
         msg = so.content[UnityEngine.Random.Range(0, so.content.Length)];
         Debug.Log(so.name);
         Debug.Log(msg.content);
-        textUI.GetComponent<Text>().text = msg.content;
+        textUI.text = msg.content;
         
         // Only the target asset named "Bosbos" gets a wider text box, 450 by 100.
         if(so.name == "Bosbos")
