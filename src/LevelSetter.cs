@@ -97,7 +97,7 @@ public class LevelSetter : MonoBehaviour
         // exists.
         if (target == null)
         {
-            isLeftHanded = Random.Range(0, 2) == 0 ? false : true;
+            isLeftHanded = Random.Range(0, 2) != 0;
             so = RandomizeSO();
             Invoke("SetPlayer", .5f);
 

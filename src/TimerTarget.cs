@@ -95,7 +95,7 @@ public class TimerTarget : MonoBehaviour
                     // Clicking while the target looks back is a loss at once.
                     if (LevelSetter.instance.GetIsChecking())
                     {
-                        Debug.Log(("+++TESTTTTT"));
+                        Debug.Log("+++TESTTTTT");
                         isLose = true;
                         LevelSetter.instance.CancelLookBack();
                     }
