@@ -61,16 +61,13 @@ public class TimerTarget : MonoBehaviour
             CancelInvoke("InvokeFunctionWarning");
         }
 
-        void FixedUpdate()
+        void Update()
         {
-            // Time counts down only while positive; reaching zero calls GameOver each physics
-            // step.
+            // Time counts down only while positive; reaching zero calls GameOver each frame.
             if (maxTimer > 0)
             {
                 if (!(LevelSetter.instance.GetIsPaused()))
                 {
-                    // Uses Time.deltaTime inside FixedUpdate, which Unity returns as the fixed
-                    // step.
                     maxTimer -= Time.deltaTime;
                     sliderTimer.value = maxTimer;
                 }

@@ -228,6 +228,8 @@ public class GameTests : IDisposable
         float before = Timer.maxTimer;
         double warnedAt = 0;
         Host.SetInput("Fire1", true);
+        // The click falls on a frame too short for a physics step.
+        Host.Step(0.01f);
         Until(() =>
         {
             warnedAt = warnedAt == 0 && Shown("Notice") ? Host.now : warnedAt;

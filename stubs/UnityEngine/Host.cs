@@ -22,7 +22,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Each frame is this long, in FixedUpdate and Update alike.
+        /// A frame is this long unless Step is given another length; FixedUpdate runs once each
+        /// frame long of the clock, as many times as the frame holds, so perhaps not at all.
         /// </summary>
         public const float frame = 0.02f;
 
@@ -38,6 +39,8 @@ namespace UnityEngine
         /// Seconds since the first scene was loaded.
         /// </summary>
         public static double now { get; private set; }
+
+        static double physicsTime;
 
         /// <summary>
         /// Set by Application.Quit; the host's loop ends on it.
@@ -76,6 +79,7 @@ namespace UnityEngine
             Input.held.Clear();
             Input.before.Clear();
             now = 0;
+            physicsTime = 0;
             quit = false;
             sceneToLoad = null;
             Load(buildIndex);
@@ -97,17 +101,24 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: FixedUpdate then Update for every active, enabled behaviour, then the Invokes
-        /// that are due, then a scene load that was asked for.
+        /// One frame of that many seconds: the physics steps that are due, each a FixedUpdate, then
+        /// Update, for every active, enabled behaviour, then the Invokes that are due, then a scene
+        /// load that was asked for.
         /// </summary>
-        public static void Step()
+        public static void Step(float seconds = frame)
         {
-            Time.deltaTime = frame;
-            now += frame;
+            now += seconds;
             List<MonoBehaviour> behaviours = objects.Where(gameObject => gameObject.activeInHierarchy)
                 .SelectMany(gameObject => gameObject.components).OfType<MonoBehaviour>().ToList();
-            foreach (string message in new[] { "FixedUpdate", "Update" })
+            List<string> messages = new List<string>();
+            for (; physicsTime + frame <= now + 1e-6; physicsTime += frame)
             {
+                messages.Add("FixedUpdate");
+            }
+            messages.Add("Update");
+            foreach (string message in messages)
+            {
+                Time.deltaTime = message == "Update" ? seconds : frame;
                 foreach (MonoBehaviour behaviour in behaviours)
                 {
                     if (behaviour.enabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
