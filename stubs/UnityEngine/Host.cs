@@ -22,8 +22,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A frame is this long unless Step is given another length; FixedUpdate runs once each
-        /// frame long of the clock, as many times as the frame holds, so perhaps not at all.
+        /// A frame is this long unless Step is given another length, and so is each physics step:
+        /// a frame runs as many FixedUpdates as the steps that fall due in it, perhaps none.
         /// </summary>
         public const float frame = 0.02f;
 
@@ -110,15 +110,8 @@ namespace UnityEngine
             now += seconds;
             List<MonoBehaviour> behaviours = objects.Where(gameObject => gameObject.activeInHierarchy)
                 .SelectMany(gameObject => gameObject.components).OfType<MonoBehaviour>().ToList();
-            List<string> messages = new List<string>();
-            for (; physicsTime + frame <= now + 1e-6; physicsTime += frame)
+            void SendAll(string message)
             {
-                messages.Add("FixedUpdate");
-            }
-            messages.Add("Update");
-            foreach (string message in messages)
-            {
-                Time.deltaTime = message == "Update" ? seconds : frame;
                 foreach (MonoBehaviour behaviour in behaviours)
                 {
                     if (behaviour.enabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
@@ -127,6 +120,13 @@ namespace UnityEngine
                     }
                 }
             }
+            Time.deltaTime = frame;
+            for (; physicsTime + frame <= now + 1e-6; physicsTime += frame)
+            {
+                SendAll("FixedUpdate");
+            }
+            Time.deltaTime = seconds;
+            SendAll("Update");
             for (Call call; (call = invokes.Where(due => due.due <= now + 1e-6).OrderBy(due => due.due).FirstOrDefault()) != null;)
             {
                 bool live = call.target && call.target.gameObject.activeInHierarchy;
